@@ -1,0 +1,10 @@
+namespace DungeonCrawlerLib
+{
+    /// <summary>
+    /// Particle is the only member, so every value defaults to it.
+    /// </summary>
+    public enum GameEffectType
+    {
+        Particle
+    }
+}

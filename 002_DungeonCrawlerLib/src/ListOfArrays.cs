@@ -1,0 +1,9 @@
+namespace DungeonCrawlerLib
+{
+    /// <summary>
+    /// Placeholder type with no members.
+    /// </summary>
+    class ListOfArrays
+    {
+    }
+}

@@ -1,0 +1,41 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace DungeonCrawlerLib
+{
+    /// <summary>
+    /// Holds four vertices that carry the full particle state, so animation can be worked out from
+    /// time alone.
+    /// </summary>
+    public class Particle3
+    {
+        /// <summary>
+        /// Static, so one count is shared by all instances; nothing in this class changes it.
+        /// </summary>
+        public static int particlesInUse;
+
+        public float DeadTime;
+        public byte Layer;
+        public ParticleVertexDefinition3 vertex0;
+        public ParticleVertexDefinition3 vertex1;
+        public ParticleVertexDefinition3 vertex2;
+        public ParticleVertexDefinition3 vertex3;
+
+        /// <summary>
+        /// All four vertices receive the same values apart from the corner offset, which places
+        /// each one at a corner of a unit square centered on the particle. Call this again after
+        /// any value changes, because the vertices hold copies of the values.
+        /// </summary>
+        public void SetParticleValues(Vector2 acceleration, Vector2 velocity, float createTime, float lifeTime, float rotationPerSecond, float startScale, float endScale, Color startColor, Color endColor, float rotation, Vector2 position)
+        {
+            Vector2 rightVertex = new Vector2(0.5f, 0.5f);
+            Vector2 leftVertex = new Vector2(-0.5f, 0.5f);
+            Vector2 leftBottomVertex = new Vector2(-0.5f, -0.5f);
+            Vector2 rightBottomVertex = new Vector2(0.5f, -0.5f);
+            vertex0 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightVertex, rotation, position);
+            vertex1 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, leftVertex, rotation, position);
+            vertex2 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale,startColor,endColor, leftBottomVertex, rotation, position);
+            vertex3 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightBottomVertex, rotation, position);
+        }
+    }
+}
