@@ -24,8 +24,14 @@ namespace DungeonCrawlerLib
         public void Insert(AStarNode o)
         {
             data.Add(o);
+            SiftUp(data.Count - 1);
+        }
 
-            int i = data.Count - 1;
+        /// <summary>
+        /// Moves the node at i up while it is cheaper than its parent
+        /// </summary>
+        private void SiftUp(int i)
+        {
             while (i > 0)
             {
                 int r = ((i + 1) >> 1) - 1;
@@ -87,7 +93,8 @@ namespace DungeonCrawlerLib
                     if (testNode.F < data[i].F)
                     {
                         data[i] = testNode;
-                        MinHeapify(i);
+                        // A lower F can only move the node towards the root.
+                        SiftUp(i);
                     }
 
                     return true;

@@ -36,8 +36,8 @@ namespace DungeonCrawlerLib
 				yValue = yValue - (int)(size.Y / 2);
 			position.Y = yValue;
 
-			// Any value other than LeftJustified or Centered falls through to right-justified.
-			if (horizontalAlignment == HorizontalAlignment.LeftJustified)
+			// Any value other than Left or Centered falls through to right-justified.
+			if (horizontalAlignment == HorizontalAlignment.Left)
 				DrawTextLeftJustified(spriteBatch, font, text, ref position, textColor, backgroundColor, style, styleWidth);
 			else if (horizontalAlignment == HorizontalAlignment.Centered)
 				DrawTextCentered(spriteBatch, font, text, ref position, textColor, backgroundColor, style, styleWidth);
@@ -75,7 +75,7 @@ namespace DungeonCrawlerLib
 				yValue = yValue - (int)(size.Y / 2);
 			position.Y = yValue;
 
-			if (horizontalAlignment == HorizontalAlignment.LeftJustified)
+			if (horizontalAlignment == HorizontalAlignment.Left)
 				DrawTextLeftJustified(spriteBatch, font, texts, position, textColor, backgroundColor, style, styleWidth);
 			else if (horizontalAlignment == HorizontalAlignment.Centered)
 				DrawTextCentered(spriteBatch, font, texts, position, textColor, backgroundColor, style, styleWidth);

@@ -25,7 +25,7 @@ namespace DungeonCrawlerLib
 		/// Normalizes a vector if it's not zero
 		/// </summary>
 		/// <param name="vector">The vector to normalize</param>
-		public static void NormalizeIfNotZero(this Vector2 vector)
+		public static void NormalizeIfNotZero(ref this Vector2 vector)
 		{
 			if (vector != Vector2.Zero)
 			{

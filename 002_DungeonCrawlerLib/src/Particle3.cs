@@ -16,10 +16,10 @@ namespace DungeonCrawlerLib
 
         public float DeadTime;
         public byte Layer;
-        public ParticleVertexDefinition3 vertex0;
-        public ParticleVertexDefinition3 vertex1;
-        public ParticleVertexDefinition3 vertex2;
-        public ParticleVertexDefinition3 vertex3;
+        public ParticleVertexDefinition2 vertex0;
+        public ParticleVertexDefinition2 vertex1;
+        public ParticleVertexDefinition2 vertex2;
+        public ParticleVertexDefinition2 vertex3;
 
         /// <summary>
         /// All four vertices receive the same values apart from the corner offset, which places
@@ -32,10 +32,10 @@ namespace DungeonCrawlerLib
             Vector2 leftVertex = new Vector2(-0.5f, 0.5f);
             Vector2 leftBottomVertex = new Vector2(-0.5f, -0.5f);
             Vector2 rightBottomVertex = new Vector2(0.5f, -0.5f);
-            vertex0 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightVertex, rotation, position);
-            vertex1 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, leftVertex, rotation, position);
-            vertex2 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale,startColor,endColor, leftBottomVertex, rotation, position);
-            vertex3 = new ParticleVertexDefinition3(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightBottomVertex, rotation, position);
+            vertex0 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightVertex, rotation, position);
+            vertex1 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, leftVertex, rotation, position);
+            vertex2 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale,startColor,endColor, leftBottomVertex, rotation, position);
+            vertex3 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightBottomVertex, rotation, position);
         }
     }
 }

@@ -31,16 +31,16 @@ namespace DungeonCrawlerLib
         /// </summary>
         private int[] particleCounts;
         private int[] particleOffsets;
-        protected ParticleVertexDefinition3[][] vertexArrays;
+        protected ParticleVertexDefinition2[][] vertexArrays;
 
-        protected ParticleVertexDefinition3[] bigVertexLayer;
+        protected ParticleVertexDefinition2[] bigVertexLayer;
 
-        protected ParticleVertexDefinition3[] verticiesLayer0;
-        protected ParticleVertexDefinition3[] verticiesLayer1;
-        protected ParticleVertexDefinition3[] verticiesLayer2;
-        protected ParticleVertexDefinition3[] verticiesLayer3;
-        protected ParticleVertexDefinition3[] verticiesLayer4;
-        protected ParticleVertexDefinition3[] verticiesLayer5;
+        protected ParticleVertexDefinition2[] verticiesLayer0;
+        protected ParticleVertexDefinition2[] verticiesLayer1;
+        protected ParticleVertexDefinition2[] verticiesLayer2;
+        protected ParticleVertexDefinition2[] verticiesLayer3;
+        protected ParticleVertexDefinition2[] verticiesLayer4;
+        protected ParticleVertexDefinition2[] verticiesLayer5;
 
         /// <summary>
         /// Six indices per particle quad, two triangles over its four vertices.
@@ -84,7 +84,7 @@ namespace DungeonCrawlerLib
             particleCounts = new int[6];
             particleOffsets = new int[6];
 
-            vertexArrays = new ParticleVertexDefinition3[6][];
+            vertexArrays = new ParticleVertexDefinition2[6][];
             vertexArrays[0] = verticiesLayer0;
             vertexArrays[1] = verticiesLayer1;
             vertexArrays[2] = verticiesLayer2;
@@ -108,17 +108,17 @@ namespace DungeonCrawlerLib
 
             //buffers
             currentBuffer = dynamicParticleBuffer1;
-            dynamicParticleBuffer1 = new DynamicVertexBuffer(graphics, typeof(ParticleVertexDefinition3), particleCount * 4, BufferUsage.WriteOnly);
-            dynamicParticleBuffer2 = new DynamicVertexBuffer(graphics, typeof(ParticleVertexDefinition3), particleCount * 4, BufferUsage.WriteOnly);
+            dynamicParticleBuffer1 = new DynamicVertexBuffer(graphics, typeof(ParticleVertexDefinition2), particleCount * 4, BufferUsage.WriteOnly);
+            dynamicParticleBuffer2 = new DynamicVertexBuffer(graphics, typeof(ParticleVertexDefinition2), particleCount * 4, BufferUsage.WriteOnly);
 
             // Indices are 32-bit because particleCount * 4 can go past the 16-bit range.
             particleIndexBuffer = new IndexBuffer(graphics, IndexElementSize.ThirtyTwoBits, indicies.Length, BufferUsage.WriteOnly);
             particleIndexBuffer.SetData(indicies);
         }
 
-        private ParticleVertexDefinition3[] InitializeVertexArray(int particleCount)
+        private ParticleVertexDefinition2[] InitializeVertexArray(int particleCount)
         {
-            var array = new ParticleVertexDefinition3[particleCount * 4];
+            var array = new ParticleVertexDefinition2[particleCount * 4];
             return array;
         }
 
@@ -213,7 +213,7 @@ namespace DungeonCrawlerLib
             int count = particleCounts[(int)particle.Layer];
             int offset = particleOffsets[(int)particle.Layer];
 
-            ref ParticleVertexDefinition3 refVert = ref bigVertexLayer[(count * 4) + offset];
+            ref ParticleVertexDefinition2 refVert = ref bigVertexLayer[(count * 4) + offset];
             refVert = particle.vertex0;
             refVert = ref bigVertexLayer[(count * 4) + 1 + offset];
             refVert = particle.vertex1;

@@ -32,10 +32,14 @@ namespace DungeonCrawlerLib
             absoluteCoord = absolute;
         }
 
+        /// <summary>
+        /// The point inside bounds that this coordinate names: the top-left, plus the relative part
+        /// times the size, plus the absolute part in pixels.
+        /// </summary>
         public Point GetPosition(Rectangle bounds)
         {
-
-            return new Point();
+            return new Point(bounds.X + (int)(relativeCoord.X * bounds.Width) + absoluteCoord.X,
+                bounds.Y + (int)(relativeCoord.Y * bounds.Height) + absoluteCoord.Y);
         }
     }
 }

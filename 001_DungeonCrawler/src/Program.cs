@@ -1,0 +1,11 @@
+namespace DungeonCrawler
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            using (var game = new DungeonCrawlerGame())
+                game.Run();
+        }
+    }
+}

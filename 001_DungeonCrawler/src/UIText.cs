@@ -1,0 +1,6 @@
+namespace DungeonCrawler
+{
+    class UIText
+    {
+    }
+}
