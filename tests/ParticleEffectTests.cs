@@ -54,6 +54,41 @@ namespace DungeonCrawler.Tests
         }
 
         [Fact]
+        public void Emitter_PlacesParticlesInsideItsShapeTurnedWithTheEffect()
+        {
+            using (var game = new GpuTestGame())
+            {
+                SetupManager(game);
+                var rectangle = new EmitterConfiguration("rectangle") { EmitPerSecond = 0, Shape = EmitterShape.Rectangle, RadiusOrWidth = 40, Height = 10, MinSpeed = 0, MaxSpeed = 0 };
+                rectangle.BurstEmitList.Add(new EmitBurst() { ParticlesToEmit = 400 });
+                var circle = new EmitterConfiguration("circle") { EmitPerSecond = 0, Shape = EmitterShape.Circle, RadiusOrWidth = 20, MinSpeed = 0, MaxSpeed = 0 };
+                circle.BurstEmitList.Add(new EmitBurst() { ParticlesToEmit = 400 });
+
+                ParticleEffect3 effect = ParticleManager3.CreateParticleEffect(new ParticleEffectDefinition() { emitterConfigurations = new[] { rectangle } });
+                effect.Play();
+                effect.ForceUpdatePositionAndRotation(new Vector2(100, 100), MathHelper.PiOver2);
+                ParticleManager3.Update(GpuTestGame.Time(1));
+                ParticleManager3.Draw(GpuTestGame.Time(1), Matrix.Identity, GpuTestGame.Projection);
+                Rectangle area = GpuTestGame.LitArea(game.ReadBack());
+                Assert.True(new Rectangle(94, 79, 12, 42).Contains(area) && area.Height > 36 && area.Width > 8, area.ToString());
+
+                game.GraphicsDevice.Clear(Color.Black);
+                ParticleManager3.ResetAllParticles();
+                effect = ParticleManager3.CreateParticleEffect(new ParticleEffectDefinition() { emitterConfigurations = new[] { circle } });
+                effect.Play();
+                effect.ForceUpdatePositionAndRotation(new Vector2(100, 100), 0);
+                ParticleManager3.Update(GpuTestGame.Time(2));
+                ParticleManager3.Draw(GpuTestGame.Time(2), Matrix.Identity, GpuTestGame.Projection);
+                Color[] pixels = game.ReadBack();
+                area = GpuTestGame.LitArea(pixels);
+                Assert.True(area.Width > 34 && area.Height > 34, area.ToString());
+                for (int i = 0; i < pixels.Length; i++)
+                    if (pixels[i] != Color.Black)
+                        Assert.InRange(Vector2.Distance(new Vector2(i % GpuTestGame.Size + 0.5f, i / GpuTestGame.Size + 0.5f), new Vector2(100, 100)), 0, 21);
+            }
+        }
+
+        [Fact]
         public void Manager_ReturnsDoneEffectsToThePoolKeepsPermanentOnesOnResetAndRunsOut()
         {
             using (var game = new GpuTestGame())
