@@ -108,7 +108,8 @@ namespace DungeonCrawler.Tests
         {
             using (var game = new GpuTestGame())
             {
-                var system = new TwoDPixelParticleSystem_List(10, game.GraphicsDevice, game.Content);
+                // One quad per layer fills each layer's vertex array.
+                var system = new TwoDPixelParticleSystem_List(1, game.GraphicsDevice, game.Content);
                 Emit(system.GetParticle(), new Vector2(50, 50), Color.Red, 0, lifeTime: 0.5f);
                 Emit(system.GetParticle(), new Vector2(150, 50), Color.Blue, 1, lifeTime: 2);
                 system.Update(GpuTestGame.Time(1, 1));
@@ -128,18 +129,19 @@ namespace DungeonCrawler.Tests
         }
 
         [Fact]
-        public void TwoDPixelParticleSystem_List_2_DrawsOnlyTheLayersOfEachPass()
+        public void TwoDPixelParticleSystem_List_2_DrawsOnlyTheLayersOfEachPassUpToAFullLayer()
         {
             using (var game = new GpuTestGame())
             {
-                var system = new TwoDPixelParticleSystem_List_2(10, game.GraphicsDevice, game.Content);
+                var system = new TwoDPixelParticleSystem_List_2(2, game.GraphicsDevice, game.Content);
                 Emit(system.GetParticle(), new Vector2(50, 50), Color.Red, 0);
                 Emit(system.GetParticle(), new Vector2(100, 100), Color.Lime, 3);
+                Emit(system.GetParticle(), new Vector2(120, 100), Color.Lime, 3);
                 Emit(system.GetParticle(), new Vector2(150, 150), Color.Blue, 5);
                 system.Update(GpuTestGame.Time(1));
 
                 system.DrawMed(GpuTestGame.Time(1), Matrix.Identity, GpuTestGame.Projection);
-                Assert.Equal(new Rectangle(95, 95, 10, 10), GpuTestGame.LitArea(game.ReadBack()));
+                Assert.Equal(new Rectangle(95, 95, 30, 10), GpuTestGame.LitArea(game.ReadBack()));
 
                 system.ClearAllParticles();
                 system.Update(GpuTestGame.Time(1));

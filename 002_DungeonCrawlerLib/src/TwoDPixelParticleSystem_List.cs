@@ -250,7 +250,7 @@ namespace DungeonCrawlerLib
 
                                 // The index array always starts at 0 because each batch is offset
                                 // through the vertex start instead.
-                                graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[p], start * 4, renderBatchSize * 6, indicies, 0, renderBatchSize*2);
+                                graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[p], start * 4, renderBatchSize * 4, indicies, 0, renderBatchSize*2);
                                 start += renderBatchSize;
                             }
                         }
@@ -289,7 +289,7 @@ namespace DungeonCrawlerLib
                             int renderBatchSize = lefToRender > 2500 ? 2500 : lefToRender;
                             lefToRender -= renderBatchSize;
 
-                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[p], start * 4, renderBatchSize * 6, indicies, 0, renderBatchSize*2);
+                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[p], start * 4, renderBatchSize * 4, indicies, 0, renderBatchSize*2);
                             start += renderBatchSize;
                         }
                     }

@@ -377,7 +377,7 @@ namespace DungeonCrawlerLib
                                 particleCount -= thisVertexSetcount;
 
                                 // The primitive count is two triangles per quad.
-                                graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArray, current * 4, thisVertexSetcount * 6, indicies, 0, thisVertexSetcount * 2);
+                                graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArray, current * 4, thisVertexSetcount * 4, indicies, 0, thisVertexSetcount * 2);
 
                                 current += thisVertexSetcount;
                             }
@@ -425,7 +425,7 @@ namespace DungeonCrawlerLib
                                 int thisVertexSetcount = particleCount > 2500 ? 2500 : particleCount;
                                 particleCount -= thisVertexSetcount;
 
-                                graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArray, current * 4, thisVertexSetcount * 6, indicies, 0, thisVertexSetcount * 2);
+                                graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArray, current * 4, thisVertexSetcount * 4, indicies, 0, thisVertexSetcount * 2);
 
                                 current += thisVertexSetcount;
                             }
