@@ -76,4 +76,13 @@ namespace DungeonCrawler.Tests
             return new GameTime(TimeSpan.FromSeconds(totalSeconds), TimeSpan.FromSeconds(elapsedSeconds));
         }
     }
+
+    /// <summary>
+    /// The particle system of ParticleManager3, with its live count in view.
+    /// </summary>
+    public class CountingParticleSystem3 : TwoDPixelParticleSystem3
+    {
+        public CountingParticleSystem3(int count, GpuTestGame game) : base(count, game.GraphicsDevice, game.Content) { }
+        public int Count { get { return activeCount; } }
+    }
 }

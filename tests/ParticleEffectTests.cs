@@ -21,12 +21,6 @@ namespace DungeonCrawler.Tests
             return new ParticleEffectDefinition() { emitterConfigurations = new[] { config } };
         }
 
-        private class CountingSystem3 : TwoDPixelParticleSystem3
-        {
-            public CountingSystem3(GpuTestGame game) : base(100, game.GraphicsDevice, game.Content) { }
-            public int Count { get { return activeCount; } }
-        }
-
         [Fact]
         public void CreatedEffect_DrawsItsParticlesNearTheEmitterInTheirLayerAndMovesThemWithTime()
         {
@@ -121,7 +115,7 @@ namespace DungeonCrawler.Tests
         {
             using (var game = new GpuTestGame())
             {
-                var system = new CountingSystem3(game);
+                var system = new CountingParticleSystem3(100, game);
                 var emitter = new BaseParticleEmitter3(system, 1);
                 var config = new EmitterConfiguration("rate") { EndEmitTime = TimeSpan.FromSeconds(2) };
                 config.BurstEmitList.Add(new EmitBurst() { ParticlesToEmit = 5, TimeToEmit = TimeSpan.FromSeconds(0.5) });

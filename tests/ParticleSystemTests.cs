@@ -15,12 +15,6 @@ namespace DungeonCrawler.Tests
             particle.Layer = layer;
         }
 
-        private class CountingSystem3 : TwoDPixelParticleSystem3
-        {
-            public CountingSystem3(int count, GpuTestGame game) : base(count, game.GraphicsDevice, game.Content) { }
-            public int Count { get { return activeCount; } }
-        }
-
         [Fact]
         public void TwoDPixelParticleSystem_DrawsEachLayerInItsOwnPassAndRunsOutWhenFull()
         {
@@ -77,7 +71,7 @@ namespace DungeonCrawler.Tests
         {
             using (var game = new GpuTestGame())
             {
-                var system = new CountingSystem3(3, game);
+                var system = new CountingParticleSystem3(3, game);
                 Particle3 low = system.GetParticle();
                 low.Layer = 1;
                 low.DeadTime = 10;
