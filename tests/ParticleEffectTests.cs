@@ -90,6 +90,7 @@ namespace DungeonCrawler.Tests
                 SetupManager(game);
                 ParticleEffect3 done = ParticleManager3.CreateParticleEffect(BurstDefinition(1));
                 done.PlayAndAutoDeactivate();
+                done.Type = EffectType.Following;
                 ParticleEffect3 permanent = ParticleManager3.CreateParticleEffect(BurstDefinition(1));
                 permanent.IsPermanent = true;
                 ParticleEffect3 plain = ParticleManager3.CreateParticleEffect(BurstDefinition(1));
@@ -107,6 +108,8 @@ namespace DungeonCrawler.Tests
                 for (int i = 0; i < 999; i++)
                     Assert.NotNull(ParticleManager3.CreateParticleEffect(BurstDefinition(1)));
                 Assert.Null(ParticleManager3.CreateParticleEffect(BurstDefinition(1)));
+                // Handed out again by the loop, with the constructor's defaults.
+                Assert.Equal(EffectType.Static, done.Type);
             }
         }
 

@@ -56,6 +56,20 @@ namespace DungeonCrawler.Tests
         }
 
         [Fact]
+        public void Pather_HandsBackTheCheaperRouteToATileReachedTwice()
+        {
+            SetMap("#########",
+                   "#.....#.#",
+                   "##.##...#",
+                   "##..#...#",
+                   "#########");
+            Assert.Equal(new[] { new Point(2, 3), new Point(2, 2), new Point(2, 1), new Point(3, 1), new Point(4, 1),
+                                 new Point(5, 1), new Point(5, 2), new Point(6, 2), new Point(7, 2), new Point(7, 1) },
+                         Path(9, new Point(7, 1), new Point(2, 3)));
+            Assert.Equal(90, AStarPather4.finalPath[0].G);
+        }
+
+        [Fact]
         public void Pather_StopsAtTheLastTileItReachedWhenTheGoalIsWalledOff()
         {
             SetMap("..#..",

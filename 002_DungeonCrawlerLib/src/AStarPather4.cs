@@ -495,7 +495,10 @@ namespace DungeonCrawlerLib
                 // equal-F nodes in last-in-first-out order.
                 if (newFVal <= openNodesArray[openNodeCount - 1].F)
                 {
-                    AddToArray(newNode);
+                    if (existingIndex == -1)
+                        AddToArray(newNode);
+                    else
+                        MoveArray(openNodeCount - 1, newNode, existingIndex);
                     return;
                 }
 

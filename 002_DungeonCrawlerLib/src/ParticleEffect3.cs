@@ -141,6 +141,7 @@ namespace DungeonCrawlerLib
 			particleEmitters.Clear();
 
 			Status = EffectStatus.Stopped;
+			Type = EffectType.Static;
 			EffectDeactivated = false;
 			autoDeactivate = false;
 			effectDef = null;
