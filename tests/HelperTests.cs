@@ -118,6 +118,10 @@ namespace DungeonCrawler.Tests
             Assert.Equal(256, small.DataArray.Length);
             small.Reset();
             Assert.Equal(0, small.Count);
+
+            var empty = new Power2Array<int>(0);
+            empty.Add(7);
+            Assert.Equal(7, empty[0]);
         }
 
         [Fact]

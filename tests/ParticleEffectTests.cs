@@ -145,6 +145,18 @@ namespace DungeonCrawler.Tests
                 emitter.Update(GpuTestGame.Time(1, 1), null);
                 Assert.Equal(5, system.Count);
                 Assert.True(emitter.IsDeactivateReady());
+
+                // A later start on the same pooled emitter: neither the time before the start nor
+                // what the run without a rate left over comes out at once.
+                config.EmitPerSecond = 10;
+                config.StartEmitTime = TimeSpan.FromSeconds(1);
+                config.BurstEmitList.Clear();
+                emitter.UpdateConfiguration(config);
+                emitter.Reset();
+                system.ClearAllParticles();
+                emitter.Update(GpuTestGame.Time(1, 0.95), null);
+                emitter.Update(GpuTestGame.Time(1, 0.15), null);
+                Assert.Equal(1, system.Count);
             }
         }
     }

@@ -102,8 +102,7 @@ namespace DungeonCrawler.Tests
         {
             using (var game = new GpuTestGame())
             {
-                // One quad per layer fills each layer's vertex array.
-                var system = new TwoDPixelParticleSystem_List(1, game.GraphicsDevice, game.Content);
+                var system = new TwoDPixelParticleSystem_List(2, game.GraphicsDevice, game.Content);
                 Emit(system.GetParticle(), new Vector2(50, 50), Color.Red, 0, lifeTime: 0.5f);
                 Emit(system.GetParticle(), new Vector2(150, 50), Color.Blue, 1, lifeTime: 2);
                 system.Update(GpuTestGame.Time(1, 1));
@@ -114,11 +113,11 @@ namespace DungeonCrawler.Tests
                 Assert.Equal(Color.Black, GpuTestGame.At(pixels, 50, 50));
                 Assert.Equal(Color.Blue, GpuTestGame.At(pixels, 150, 50));
 
-                // The pool holds 8000 particles, the aged one back among them.
+                // The pool holds particleCount particles, the aged one back among them.
                 int handedOut = 0;
                 while (system.GetParticle() != null)
                     handedOut++;
-                Assert.Equal(7999, handedOut);
+                Assert.Equal(1, handedOut);
             }
         }
 
@@ -127,7 +126,7 @@ namespace DungeonCrawler.Tests
         {
             using (var game = new GpuTestGame())
             {
-                var system = new TwoDPixelParticleSystem_List_2(2, game.GraphicsDevice, game.Content);
+                var system = new TwoDPixelParticleSystem_List_2(4, game.GraphicsDevice, game.Content);
                 Emit(system.GetParticle(), new Vector2(50, 50), Color.Red, 0);
                 Emit(system.GetParticle(), new Vector2(100, 100), Color.Lime, 3);
                 Emit(system.GetParticle(), new Vector2(120, 100), Color.Lime, 3);
@@ -143,6 +142,11 @@ namespace DungeonCrawler.Tests
                 system.DrawLow(GpuTestGame.Time(1), Matrix.Identity, GpuTestGame.Projection);
                 system.DrawHigh(GpuTestGame.Time(1), Matrix.Identity, GpuTestGame.Projection);
                 Assert.Equal(Rectangle.Empty, GpuTestGame.LitArea(game.ReadBack()));
+
+                // The whole pool on one layer still fits its vertex array.
+                for (Particle particle; (particle = system.GetParticle()) != null; )
+                    Emit(particle, new Vector2(50, 50), Color.Red, 0);
+                system.Update(GpuTestGame.Time(1));
             }
         }
 

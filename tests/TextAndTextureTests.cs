@@ -85,6 +85,10 @@ namespace DungeonCrawler.Tests
                 Assert.Equal(expected[i * 2], texels[i].X, 3);
                 Assert.Equal(expected[i * 2 + 1], texels[i].Y, 3);
             }
+
+            // An 8-pixel cell ends 8 texels on.
+            TextureHelpers.GetTextureCoords(size, 1, 1, 8, 1, out _, out topRight, out bottomRight, out _);
+            Assert.Equal(new Vector2(17.5f, 17f), bottomRight * size);
         }
 
         [Fact]

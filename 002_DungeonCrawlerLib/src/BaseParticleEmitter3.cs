@@ -196,7 +196,6 @@ namespace DungeonCrawlerLib
         public virtual void Update(GameTime gameTime, MovableObject followObject)
         {
             emitTimeElapsed += gameTime.ElapsedGameTime;
-            timeSinceLastEmit += gameTime.ElapsedGameTime;
 
             if (followObject != null)
             {
@@ -216,6 +215,8 @@ namespace DungeonCrawlerLib
             if (emitOverTime && emitTimeElapsed >= startEmitTime &&
                 emitTimeElapsed <= endEmitTime)
             {
+                // Only time inside the emit window counts towards the rate.
+                timeSinceLastEmit += gameTime.ElapsedGameTime;
                 int count = 0;
                 // Makes up for a long frame with several particles. Each earlier one gets a start
                 // time one interval further back, so at 10 a second with 3 particles due, they are
@@ -274,11 +275,12 @@ namespace DungeonCrawlerLib
 
         /// <summary>
         /// Clears elapsed time, the follow transform and the burst flags, so the emitter can run
-        /// its schedule again. The configuration and timeSinceLastEmit are left as they are.
+        /// its schedule again. The configuration is left as it is.
         /// </summary>
         public void Reset()
         {
             emitTimeElapsed = TimeSpan.Zero;
+            timeSinceLastEmit = TimeSpan.Zero;
 
             globalPosition = Vector2.Zero;
             globalRotation = 0f;

@@ -10,8 +10,7 @@ namespace DungeonCrawlerLib
     public class Particle : PooledObject
     {
         /// <summary>
-        /// Shared by every particle and changed only inside per-instance locks, so increments from
-        /// different particles can race.
+        /// Shared by every particle and changed atomically, since each particle locks only itself.
         /// </summary>
         public static int particlesInUse = 0;
         public bool inUse;
@@ -75,7 +74,7 @@ namespace DungeonCrawlerLib
             lock (this)
             {
                 this.inUse = false;
-                particlesInUse--;
+                System.Threading.Interlocked.Decrement(ref particlesInUse);
             }
         }
 
@@ -91,7 +90,7 @@ namespace DungeonCrawlerLib
                 if (this.inUse == false)
                 {
                     this.ResetAndSetInUse();
-                    particlesInUse++;
+                    System.Threading.Interlocked.Increment(ref particlesInUse);
                     retVal = true;
                 }
                 else

@@ -62,7 +62,7 @@ namespace DungeonCrawlerLib
             lock (this)
             {
                 inUse = false;
-                particlesInUse--;
+                System.Threading.Interlocked.Decrement(ref particlesInUse);
             }
         }
 
@@ -76,7 +76,7 @@ namespace DungeonCrawlerLib
                 if (!InUse)
                 {
                     ResetAndSetInUse();
-                    particlesInUse++;
+                    System.Threading.Interlocked.Increment(ref particlesInUse);
                     return true;
                 }
                 else

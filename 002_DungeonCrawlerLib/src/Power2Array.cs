@@ -30,10 +30,10 @@ namespace DungeonCrawlerLib
         public void Add(T item)
         {
             // When full, capacity grows to four times the current size. For example, 64 becomes
-            // 256.
+            // 256, and an empty array gets room for 4.
             if (count == length)
             {
-                length = itemArray.Length * 4;
+                length = Math.Max(itemArray.Length * 4, 4);
                 Array.Resize(ref itemArray, length);
             }
 
@@ -48,7 +48,7 @@ namespace DungeonCrawlerLib
         {
             if (count == length)
             {
-                length = itemArray.Length * 4;
+                length = Math.Max(itemArray.Length * 4, 4);
                 Array.Resize(ref itemArray, length);
             }
 

@@ -72,9 +72,8 @@ namespace DungeonCrawlerLib
 			int pixelX = x * (itemSize + spacing);
 			int pixelY = y * (itemSize + spacing);
 
-			// The end is fixed at 16 pixels no matter what itemSize is.
-			int pixelEndX = pixelX + 16;
-			int pixelEndY = pixelY + 16;
+			int pixelEndX = pixelX + itemSize;
+			int pixelEndY = pixelY + itemSize;
 
 			topLeft = new Vector2(pixelX * widthScale + widthHalf, pixelY * heightScale + heightHalf);
 			topRight = new Vector2(pixelEndX * widthScale + widthHalf, pixelY * heightScale + heightHalf);

@@ -58,10 +58,9 @@ namespace DungeonCrawlerLib
         public TwoDPixelParticleSystem_List(int particleCount, GraphicsDevice graphics, ContentManager content)
         {
             customParticleEffect = content.Load<Effect>("Shaders/ParticleEffectShader");
-            // The pool always holds 8000 particles, whatever particleCount is; particleCount only
-            // sizes the vertex and index arrays.
-            freeParticles = new List<Particle>(8000);
-            inUseParticles = new List<Particle>(8000);
+            // The pool holds particleCount particles, so no layer outgrows its vertex array.
+            freeParticles = new List<Particle>(particleCount);
+            inUseParticles = new List<Particle>(particleCount);
 
             //prepopulate the free list
             for (int i = 0; i < freeParticles.Capacity; i++)
@@ -183,8 +182,7 @@ namespace DungeonCrawlerLib
         }
 
         /// <summary>
-        /// Writes a live particle into the next free quad of its layer. A layer holding more than
-        /// particleCount live particles would run past its array.
+        /// Writes a live particle into the next free quad of its layer.
         /// </summary>
         private void UpdateParticle(float gameTimeElapsed, Particle particle)
         {

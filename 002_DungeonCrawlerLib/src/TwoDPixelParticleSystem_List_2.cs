@@ -131,10 +131,9 @@ namespace DungeonCrawlerLib
             // them by name.
             customParticleEffect = content.Load<Effect>("Shaders/ParticleEffectShader");
 
-            // The pool size is fixed at 8000 no matter what particleCount is; particleCount only
-            // sizes the vertex and index arrays.
-            freeParticles = new List<Particle>(8000);
-            inUseParticles = new List<Particle>(8000);
+            // The pool holds particleCount particles, so no layer outgrows its vertex array.
+            freeParticles = new List<Particle>(particleCount);
+            inUseParticles = new List<Particle>(particleCount);
 
             // Every pooled Particle is made up front, so GetParticle never allocates during play.
             for (int i = 0; i < freeParticles.Capacity; i++)
@@ -214,7 +213,7 @@ namespace DungeonCrawlerLib
             if (freeParticles.Count > 0)
             {
                 // Taking from the end of the list avoids shifting the rest of freeParticles.
-                // Returns null once all 8000 are in use.
+                // Returns null once all particleCount are in use.
                 Particle particle = freeParticles[freeParticles.Count - 1];
                 inUseParticles.Add(particle);
                 freeParticles.RemoveAt(freeParticles.Count - 1);
@@ -307,8 +306,7 @@ namespace DungeonCrawlerLib
         private void BuildVerticies(Particle particle)
         {
             // The layer's live count is the write slot, so live quads stay packed at the start of
-            // the array. A layer holding more than particleCount live particles would write past
-            // the end.
+            // the array.
             ParticleVertexDefinition[] verticies = vertexArrays[(int)particle.Layer];
             int index = particleCounts[(int)particle.Layer];
 
