@@ -290,11 +290,10 @@ namespace DungeonCrawlerLib
                         if (particleCounts[j] > 0)
                         {
                             int vertexCount = particleCounts[j] * 4;
-                            // Named indexCount, but the value passed is the triangle count (two
-                            // per quad).
-                            int indexCount = particleCounts[j] * 2;
+                            // Two triangles per quad.
+                            int primitiveCount = particleCounts[j] * 2;
 
-                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[j], 0, vertexCount, indicies, 0, indexCount);
+                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[j], 0, vertexCount, indicies, 0, primitiveCount);
                         }
                     }
                 }
@@ -331,9 +330,9 @@ namespace DungeonCrawlerLib
                         if (particleCounts[j] > 0)
                         {
                             int vertexCount = particleCounts[j] * 4;
-                            int indexCount = particleCounts[j] * 2;
+                            int primitiveCount = particleCounts[j] * 2;
 
-                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[j], 0, vertexCount, indicies, 0, indexCount);
+                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[j], 0, vertexCount, indicies, 0, primitiveCount);
                         }
                     }
                 }
@@ -370,9 +369,9 @@ namespace DungeonCrawlerLib
                         if (particleCounts[j] > 0)
                         {
                             int vertexCount = particleCounts[j] * 4;
-                            int indexCount = particleCounts[j] * 2;
+                            int primitiveCount = particleCounts[j] * 2;
 
-                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[j], 0, vertexCount, indicies, 0, indexCount);
+                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[j], 0, vertexCount, indicies, 0, primitiveCount);
                         }
                     }
                 }

@@ -267,9 +267,8 @@ namespace DungeonCrawlerLib
                     if (particleCounts[i] > 0)
                     {
                         int vertexCount = particleCounts[i] * 4;
-                        // This is the triangle count, two per particle, which is what the last
-                        // argument takes. These layers draw in a single call.
-                        int indexCount = particleCounts[i] * 2;
+                        // Two triangles per particle. These layers draw in a single call.
+                        int primitiveCount = particleCounts[i] * 2;
 
                         graphics.DrawUserIndexedPrimitives(
                             PrimitiveType.TriangleList,
@@ -278,7 +277,7 @@ namespace DungeonCrawlerLib
                             vertexCount,
                             indicies,
                             0,
-                            indexCount);
+                            primitiveCount);
                     }
                 }
             }
@@ -307,7 +306,7 @@ namespace DungeonCrawlerLib
                     if (particleCounts[i] > 0)
                     {
                         int vertexCount = particleCounts[i] * 4;
-                        int indexCount = particleCounts[i] * 2;
+                        int primitiveCount = particleCounts[i] * 2;
 
                         graphics.DrawUserIndexedPrimitives(
                             PrimitiveType.TriangleList,
@@ -316,7 +315,7 @@ namespace DungeonCrawlerLib
                             vertexCount,
                             indicies,
                             0,
-                            indexCount);
+                            primitiveCount);
                     }
                 }
             }

@@ -187,9 +187,9 @@ namespace DungeonCrawlerLib
 
             for (int i = 1; i < particleOffsets.Length; i++)
             {
-                int index = particleOffsets[i];
+                int layerCount = particleOffsets[i];
                 particleOffsets[i] = currentTotal * 4;
-                currentTotal += index;
+                currentTotal += layerCount;
             }
 
             // particleCounts was cleared above and now rises again as each layer's quads are
@@ -276,12 +276,12 @@ namespace DungeonCrawlerLib
                         if (particleCounts[i] > 0)
                         {
                             int vertexCount = particleCounts[i] * 4;
-                            int indicesCount = particleCounts[i] * 2;
+                            int primitiveCount = particleCounts[i] * 2;
 
                             // The layer's offset is the base vertex, so the shared index buffer
                             // can start at 0 for every layer. Each quad is two triangles, so the
                             // primitive count is the particle count times 2.
-                            graphics.DrawIndexedPrimitives(PrimitiveType.TriangleList, particleOffsets[i], 0, vertexCount, 0, indicesCount);
+                            graphics.DrawIndexedPrimitives(PrimitiveType.TriangleList, particleOffsets[i], 0, vertexCount, 0, primitiveCount);
                         }
                     }
                 }
@@ -317,9 +317,9 @@ namespace DungeonCrawlerLib
                         if (particleCounts[i] > 0)
                         {
                             int vertexCount = particleCounts[i] * 4;
-                            int indicesCount = particleCounts[i] * 2;
+                            int primitiveCount = particleCounts[i] * 2;
 
-                            graphics.DrawIndexedPrimitives(PrimitiveType.TriangleList, particleOffsets[i], 0, vertexCount, 0, indicesCount);
+                            graphics.DrawIndexedPrimitives(PrimitiveType.TriangleList, particleOffsets[i], 0, vertexCount, 0, primitiveCount);
                         }
                     }
                 }
@@ -355,9 +355,9 @@ namespace DungeonCrawlerLib
                         if (particleCounts[i] > 0)
                         {
                             int vertexCount = particleCounts[i] * 4;
-                            int indicesCount = particleCounts[i] * 2;
+                            int primitiveCount = particleCounts[i] * 2;
 
-                            graphics.DrawIndexedPrimitives(PrimitiveType.TriangleList, particleOffsets[i], 0, vertexCount, 0, indicesCount);
+                            graphics.DrawIndexedPrimitives(PrimitiveType.TriangleList, particleOffsets[i], 0, vertexCount, 0, primitiveCount);
                         }
                     }
                 }

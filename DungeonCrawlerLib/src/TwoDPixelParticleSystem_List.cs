@@ -110,13 +110,11 @@ namespace DungeonCrawlerLib
 
             for (int i = 0; i < particleCount; i++)
             {
-                // The local names do not match the corners they hold, so read the source vectors
-                // for the real positions.
-                Vector3 pp0 = new Vector3(pp.X,y, pp.Z), pn0 = new Vector3(np.X,y, np.Z), nn0 = new Vector3(nn.X,y, nn.Z), np0 = new Vector3(pn.X,y, pn.Z);
+                Vector3 pp0 = new Vector3(pp.X,y, pp.Z), np0 = new Vector3(np.X,y, np.Z), nn0 = new Vector3(nn.X,y, nn.Z), pn0 = new Vector3(pn.X,y, pn.Z);
                 vertexArray[i * 4] = new ParticleVertexDefinition(pp0, Color.Black, 1f, 0,Vector2.Zero);
-                vertexArray[i * 4 + 1] = new ParticleVertexDefinition(pn0, Color.Black,1f,0,Vector2.Zero);
+                vertexArray[i * 4 + 1] = new ParticleVertexDefinition(np0, Color.Black,1f,0,Vector2.Zero);
                 vertexArray[i * 4 + 2] = new ParticleVertexDefinition(nn0, Color.Black,1f,0,Vector2.Zero);
-                vertexArray[i * 4 + 3] = new ParticleVertexDefinition(np0, Color.Black,1f,0,Vector2.Zero);
+                vertexArray[i * 4 + 3] = new ParticleVertexDefinition(pn0, Color.Black,1f,0,Vector2.Zero);
             }
             return vertexArray;
         }
@@ -238,13 +236,13 @@ namespace DungeonCrawlerLib
                         if (particleCounts[p] > 0)
                         {
                             int start = 0;
-                            int lefToRender = particleCounts[p];
-                            while (lefToRender > 0)
+                            int leftToRender = particleCounts[p];
+                            while (leftToRender > 0)
                             {
                                 // Draws at most 2500 quads per call; for example 6000 particles
                                 // become batches of 2500, 2500 and 1000.
-                                int renderBatchSize = lefToRender > 2500 ? 2500 : lefToRender;
-                                lefToRender -= renderBatchSize;
+                                int renderBatchSize = leftToRender > 2500 ? 2500 : leftToRender;
+                                leftToRender -= renderBatchSize;
 
                                 // The index array always starts at 0 because each batch is offset
                                 // through the vertex start instead.
@@ -281,11 +279,11 @@ namespace DungeonCrawlerLib
                     if (particleCounts[p] > 0)
                     {
                         int start = 0;
-                        int lefToRender = particleCounts[p];
-                        while (lefToRender > 0)
+                        int leftToRender = particleCounts[p];
+                        while (leftToRender > 0)
                         {
-                            int renderBatchSize = lefToRender > 2500 ? 2500 : lefToRender;
-                            lefToRender -= renderBatchSize;
+                            int renderBatchSize = leftToRender > 2500 ? 2500 : leftToRender;
+                            leftToRender -= renderBatchSize;
 
                             graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArrays[p], start * 4, renderBatchSize * 4, indicies, 0, renderBatchSize*2);
                             start += renderBatchSize;

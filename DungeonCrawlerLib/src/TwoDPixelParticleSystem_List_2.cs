@@ -464,11 +464,10 @@ namespace DungeonCrawlerLib
                         {
                             ParticleVertexDefinition[] vertexArray = vertexArrays[j];
                             int vertexCount = particleCounts[j] * 4;
-                            int indexCount = particleCounts[j] * 2;
+                            // Two triangles per quad.
+                            int primitiveCount = particleCounts[j] * 2;
 
-                            // Here the second argument, named indexCount, is the triangle count
-                            // (two per quad).
-                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArray, 0, vertexCount, indicies, 0, indexCount);
+                            graphics.DrawUserIndexedPrimitives(PrimitiveType.TriangleList, vertexArray, 0, vertexCount, indicies, 0, primitiveCount);
                         }
                     }
                 }
