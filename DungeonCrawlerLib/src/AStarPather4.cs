@@ -57,9 +57,9 @@ namespace DungeonCrawlerLib
         private static Stopwatch getMovepointWatch = new Stopwatch();
         private static Stopwatch getNodeFromClosedListWatch = new Stopwatch();
         private static Stopwatch getAdjacentTilesAndAddToOpenNodesWatch = new Stopwatch();
-        private static Stopwatch checkForNodeCarinalWatch = new Stopwatch();
+        private static Stopwatch checkForNodeCardinalWatch = new Stopwatch();
         private static Stopwatch checkForNodeDiagonalWatch = new Stopwatch();
-        private static Stopwatch getHValWWacth = new Stopwatch();
+        private static Stopwatch getHValWatch = new Stopwatch();
         private static Stopwatch addNodeOrderedWatch = new Stopwatch();
         private static Stopwatch isInClosedListWatch = new Stopwatch();
         private static Stopwatch isInOpenListWatch = new Stopwatch();
@@ -267,7 +267,7 @@ namespace DungeonCrawlerLib
 
                 // Expansion happens before nodeToReturn is updated, so the destination itself is
                 // also expanded once it is reached.
-                GetAdjacentTilesAndAddToOpenNotes(nextNodeToTest, destTileX, destTileY);
+                GetAdjacentTilesAndAddToOpenNodes(nextNodeToTest, destTileX, destTileY);
                 nodeToReturn = nextNodeToTest;
             }
 
@@ -391,7 +391,7 @@ namespace DungeonCrawlerLib
             }
         }
 
-        private static void GetAdjacentTilesAndAddToOpenNotes(AStarNode3 nextNodeToTest, int destX, int destY)
+        private static void GetAdjacentTilesAndAddToOpenNodes(AStarNode3 nextNodeToTest, int destX, int destY)
         {
             PathAvailable pa = (PathAvailable)parsedPathingArray[nextNodeToTest.worldIndex];
 
@@ -399,28 +399,28 @@ namespace DungeonCrawlerLib
             int worldWidth = width;
 
             // Cardinal steps cost 10 and diagonal steps 14, roughly 10 times the square root of 2.
-            int GValCarinal = nextNodeToTest.G + 10;
+            int GValCardinal = nextNodeToTest.G + 10;
             int GValDiagonal = nextNodeToTest.G + 14;
 
             // West
             if ((pa & PathAvailable.West) == PathAvailable.West)
             {
-                CheckForNode(worldIndex, destX, destY, worldIndex - 1, GValCarinal);
+                CheckForNode(worldIndex, destX, destY, worldIndex - 1, GValCardinal);
             }
             // east
             if ((pa & PathAvailable.East) == PathAvailable.East)
             {
-                CheckForNode(worldIndex, destX, destY, worldIndex + 1, GValCarinal);
+                CheckForNode(worldIndex, destX, destY, worldIndex + 1, GValCardinal);
             }
             // north
             if ((pa & PathAvailable.North) == PathAvailable.North)
             {
-                CheckForNode(worldIndex, destX, destY, worldIndex - worldWidth, GValCarinal);
+                CheckForNode(worldIndex, destX, destY, worldIndex - worldWidth, GValCardinal);
             }
             // south
             if ((pa & PathAvailable.South) == PathAvailable.South)
             {
-                CheckForNode(worldIndex, destX, destY, worldIndex + worldWidth, GValCarinal);
+                CheckForNode(worldIndex, destX, destY, worldIndex + worldWidth, GValCardinal);
             }
 
             // SouthEast

@@ -459,13 +459,13 @@ namespace DungeonCrawlerLib
                 //Get the start time of the particle and store it.
                 float particleStartTime = startTime;
 
-                //Create the end time of the particles life
-                float particleEndTime = RandomHelper.GetRandomFloatValue(simpleRandomGen,
+                //Pick how long the particle lives
+                float particleLifeTime = RandomHelper.GetRandomFloatValue(simpleRandomGen,
                     (float)particleLifeTimeMin.TotalSeconds, (float)particleLifeTimeMax.TotalSeconds);
 
                 // Death time is absolute, the start plus a lifetime. A start of 10 s and a life of
                 // 2 s give 12 s. The lifetime alone goes to SetParticleValues.
-                particle.DeadTime = particleEndTime + particleStartTime;
+                particle.DeadTime = particleLifeTime + particleStartTime;
 
                 Color colorStart;
                 // The random draw is skipped when the range is a single colour, which saves random
@@ -494,7 +494,7 @@ namespace DungeonCrawlerLib
 
                 //Set the new values
                 particle.SetParticleValues(particleAcceleration, particleDirection,
-                    particleStartTime, particleEndTime,
+                    particleStartTime, particleLifeTime,
                     spin,
                     startScale, endScale,
                     colorStart, colorEnd,

@@ -218,7 +218,7 @@ namespace DungeonCrawlerLib
             WriteDungeonStairsIntoBuffer(dungeonMapFile.dungeonStairs, compressionBuffer, ref compressionCounter);
             WriteDungeonSpawnPointsIntoBuffer(dungeonMapFile.dungeonSpawnPoints, compressionBuffer, ref compressionCounter);
             WriteDungeonEntranceSpawnPointIntoBuffer(dungeonMapFile.dungeonEntranceSpawnPoints, compressionBuffer, ref compressionCounter);
-            WriteDungeonScriptPoitnsIntoBuffer(dungeonMapFile.dungeonScriptPoints, compressionBuffer, ref compressionCounter);
+            WriteDungeonScriptPointsIntoBuffer(dungeonMapFile.dungeonScriptPoints, compressionBuffer, ref compressionCounter);
             WriteDungeonScriptRegionsIntoBuffer(dungeonMapFile.dungeonScriptRegions, compressionBuffer, ref compressionCounter);
             WriteMusicCuesIntoBuffer(dungeonMapFile.musicCues, compressionBuffer, ref compressionCounter);
             WriteBreakableSpawnPointsIntoBuffer(dungeonMapFile.breakableSpawnPoints, compressionBuffer, ref compressionCounter);
@@ -322,7 +322,7 @@ namespace DungeonCrawlerLib
             }
         }
 
-        private static void WriteDungeonScriptPoitnsIntoBuffer(List<ScriptPoint> list, byte[] compressionBuffer, ref int compressionCounter)
+        private static void WriteDungeonScriptPointsIntoBuffer(List<ScriptPoint> list, byte[] compressionBuffer, ref int compressionCounter)
         {
             BinaryBufferWriterReader.Write(list.Count, ref compressionCounter, compressionBuffer);
 

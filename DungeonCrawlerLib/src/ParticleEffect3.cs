@@ -48,9 +48,7 @@ namespace DungeonCrawlerLib
 
 		public void Update(Microsoft.Xna.Framework.GameTime gameTime)
 		{
-			// Despite its name, this flag becomes true when at least one emitter is still not
-			// ready to deactivate.
-			bool deactivateReady = false;
+			bool emitterStillActive = false;
 
 			if(Status == EffectStatus.Playing)
 			{
@@ -61,14 +59,14 @@ namespace DungeonCrawlerLib
 					particleEmitters[i].Update(gameTime, Type == EffectType.Following ? parentObject : null);
 
 					if (!particleEmitters[i].IsDeactivateReady())
-						deactivateReady = true;
+						emitterStillActive = true;
 				}
 			}
 
 			// Auto-deactivation fires once every emitter reports ready. It also fires when the
 			// effect is stopped or has no emitters, because the loop never sets the flag. It fires
 			// again on every frame while those conditions hold.
-			if(autoDeactivate == true && deactivateReady == false)
+			if(autoDeactivate == true && emitterStillActive == false)
 			{
 				Deactivate();
 			}

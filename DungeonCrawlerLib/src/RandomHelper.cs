@@ -20,9 +20,9 @@ namespace DungeonCrawlerLib
 			// One draw is shared by all four channels, so the result lies on the straight line
 			// between the two colours. A value of 0.5 between (0,0,0,0) and (255,255,255,255)
 			// gives (127,127,127,127).
-			float half = (float)random.GetUniform();
+			float amount = (float)random.GetUniform();
 
-			return new Color(min.R + (int)(differenceR * half), min.G + (int)(differenceG * half), min.B + (int)(differenceB* half), min.A + (int)(differenceA * half));
+			return new Color(min.R + (int)(differenceR * amount), min.G + (int)(differenceG * amount), min.B + (int)(differenceB* amount), min.A + (int)(differenceA * amount));
 		}
 	}
 }
