@@ -27,12 +27,10 @@ namespace DungeonCrawlerLib
 
         public static int ReadInt32(ref int index, byte[] data)
         {
-            int value = 0;
-
-            value = (int)data[index] << 24;
-            value |= (int)data[index + 1] << 16;
-            value |= (int)data[index + 2] << 8;
-            value |= (int)data[index + 3];
+            int value = data[index] << 24;
+            value |= data[index + 1] << 16;
+            value |= data[index + 2] << 8;
+            value |= data[index + 3];
 
             index += 4;
 
@@ -75,11 +73,9 @@ namespace DungeonCrawlerLib
 
         public static ushort ReadUInt16(ref int index, byte[] data)
         {
-            int value = 0;
-
             // Big-endian, like the Int32 writer.
-            value = (int)data[index] << 8;
-            value |= (int)data[index + 1];
+            int value = data[index] << 8;
+            value |= data[index + 1];
 
             index += 2;
 
@@ -112,7 +108,7 @@ namespace DungeonCrawlerLib
         public static bool ReadBool(ref int index, byte[] data)
         {
             // Only a byte equal to 1 reads as true; any other value reads as false.
-            bool value = (data[index] == 1 ? true : false);
+            bool value = data[index] == 1;
 
             index += 1;
 
@@ -156,21 +152,18 @@ namespace DungeonCrawlerLib
 
         public static Rectangle ReadRectangle(ref int index, byte[] data)
         {
-            Rectangle value;
             int x = ReadInt32(ref index, data);
             int y = ReadInt32(ref index, data);
             int width = ReadInt32(ref index, data);
             int height = ReadInt32(ref index, data);
 
-            value = new Rectangle()
+            return new Rectangle()
             {
                 X = x, 
                 Y = y,
                 Width = width,
                 Height = height
             };
-
-            return value;
         }
 
         public static void Write(MapLight value, ref int index, byte[] data)
@@ -184,22 +177,18 @@ namespace DungeonCrawlerLib
 
         public static MapLight ReadMapLight(ref int index, byte[] data)
         {
-            MapLight value;
-
             int x = ReadInt32(ref index, data);
             int y = ReadInt32(ref index, data);
             int throwInPixels = ReadInt32(ref index, data);
             Color color = ReadColor(ref index, data);
 
-            value = new MapLight()
+            return new MapLight()
             {
                 x = x,
                 y = y,
                 color = color,
                 throwInPixels = throwInPixels
             };
-
-            return value;
         }
 
         public static void Write(Point value, ref int index, byte[] data)
@@ -210,18 +199,14 @@ namespace DungeonCrawlerLib
 
         public static Point ReadPoint(ref int index, byte[] data)
         {
-            Point value;
-
             int x = ReadInt32(ref index, data);
             int y = ReadInt32(ref index, data);
 
-            value = new Point()
+            return new Point()
             {
                 X = x,
                 Y = y
             };
-            
-            return value;
         }
 
         public static void Write(EnemySpawnPoint value, ref int index, byte[] data)
@@ -233,21 +218,17 @@ namespace DungeonCrawlerLib
             Write((byte)value.enemyIds.Length, ref index, data);
             for (int i = 0; i < value.enemyIds.Length; i++)
             {
-                byte convert = (byte)value.enemyIds[i];
-                Write(convert, ref index, data);
+                Write((byte)value.enemyIds[i], ref index, data);
             }
             Write((byte)value.difficulties.Length, ref index, data);
             for (int i = 0; i < value.difficulties.Length; i++)
             {
-                byte convert = (byte)value.difficulties[i];
-                Write(convert, ref index, data);
+                Write((byte)value.difficulties[i], ref index, data);
             }
         }
 
         public static EnemySpawnPoint ReadEnemySpawnPoint(ref int index, byte[] data)
         {
-            EnemySpawnPoint value;
-
             Point spawnPoint = ReadPoint(ref index, data);
             EnemySpawnBehaviour spawnBehaviour = (EnemySpawnBehaviour)ReadByte(ref index, data);
 
@@ -267,15 +248,13 @@ namespace DungeonCrawlerLib
                 difficulties[i] = (GameDifficulty)ReadByte(ref index, data);
             }
 
-            value = new EnemySpawnPoint()
+            return new EnemySpawnPoint()
             {
                 spawnBehaviour = spawnBehaviour,
                 spawnPoint = spawnPoint,
                 enemyIds = enemyIds,
                 difficulties = difficulties
             };
-
-            return value;
         }
 
         public static void Write(BossSpawnPoint value, ref int index, byte[] data)
@@ -287,18 +266,14 @@ namespace DungeonCrawlerLib
 
         public static BossSpawnPoint ReadBossSpawnPoint(ref int index, byte[] data)
         {
-            BossSpawnPoint value;
-
             int bossId = ReadByte(ref index, data);
             Point spawnPoint = ReadPoint(ref index, data);
 
-            value = new BossSpawnPoint()
+            return new BossSpawnPoint()
             {
                 bossId = bossId,
                 spawnPoint = spawnPoint
             };
-
-            return value;
         }
 
         public static void Write(DungeonExit value, ref int index, byte[] data)
@@ -310,20 +285,16 @@ namespace DungeonCrawlerLib
 
         public static DungeonExit ReadDungeonExit(ref int index, byte[] data)
         {
-            DungeonExit value;
-
             Rectangle boundingRect = ReadRectangle(ref index, data);
             string exitName = ReadString(ref index, data);
             bool isBossExit = ReadBool(ref index, data);
 
-            value = new DungeonExit()
+            return new DungeonExit()
             {
                 exitName = exitName,
                 boundingRect = boundingRect,
                 isBossExit = isBossExit
             };
-
-            return value;
         }
 
         public static void Write(DungeonStairs value, ref int index, byte[] data)
@@ -337,15 +308,13 @@ namespace DungeonCrawlerLib
 
         public static DungeonStairs ReadDungeonStairs(ref int index, byte[] data)
         {
-            DungeonStairs value;
-
             Rectangle boundingRect = ReadRectangle(ref index, data);
             string dungeonName = ReadString(ref index, data);
             bool isBossStair = ReadBool(ref index, data);
             int level = ReadInt32(ref index, data);
             DungeonSpawnPointType spawnTypeForStair = (DungeonSpawnPointType)ReadByte(ref index, data);
 
-            value = new DungeonStairs()
+            return new DungeonStairs()
             {
                 spawnTypeForStair = spawnTypeForStair,
                 level = level,
@@ -353,8 +322,6 @@ namespace DungeonCrawlerLib
                 dungeonName = dungeonName,
                 boundingRect = boundingRect
             };
-
-            return value;
         }
 
         public static void Write(DungeonSpawnPoint value, ref int index, byte[] data)
@@ -365,18 +332,14 @@ namespace DungeonCrawlerLib
 
         public static DungeonSpawnPoint ReadDungeonSpawnPoint(ref int index, byte[] data)
         {
-            DungeonSpawnPoint value;
-
             Point spawnPoint = ReadPoint(ref index, data);
             DungeonSpawnPointType type = (DungeonSpawnPointType)ReadByte(ref index, data);
 
-            value = new DungeonSpawnPoint()
+            return new DungeonSpawnPoint()
             {
                 type = type,
                 spawnPoint = spawnPoint
             };
-
-            return value;
         }
 
         public static void Write(DungeonEntranceSpawnPoint value, ref int index, byte[] data)
@@ -387,18 +350,14 @@ namespace DungeonCrawlerLib
 
         public static DungeonEntranceSpawnPoint ReadDungeonEntranceSpawnPoint(ref int index, byte[] data)
         {
-            DungeonEntranceSpawnPoint value;
-
             Point spawnPoint = ReadPoint(ref index, data);
             string spawnPointName = ReadString(ref index, data);
 
-            value = new DungeonEntranceSpawnPoint()
+            return new DungeonEntranceSpawnPoint()
             {
                 spawnPointName = spawnPointName,
                 spawnPoint = spawnPoint
             };
-
-            return value;
         }
 
         public static void Write(ScriptPoint value, ref int index, byte[] data)
@@ -507,11 +466,7 @@ namespace DungeonCrawlerLib
 
         public static CharacterClass ReadCharacterClass(ref int index, byte[] data)
         {
-            CharacterClass characterClass;
-
-            characterClass = (CharacterClass)ReadByte(ref index, data);
-
-            return characterClass;
+            return (CharacterClass)ReadByte(ref index, data);
         }
 
         public static void Write(CharacterDefinition characterDef, ref int index, byte[] data)
@@ -528,11 +483,9 @@ namespace DungeonCrawlerLib
 
         public static CharacterDefinition ReadCharacterDefinition(ref int index, byte[] data)
         {
-            CharacterDefinition characterDef;
-
             // Object-initializer expressions run in the order written, so this matches the
             // writer's layer order.
-            characterDef = new CharacterDefinition()
+            return new CharacterDefinition()
             {
                 baseLayer = ReadClothingDef(ref index, data),
                 feetLayer = ReadClothingDef(ref index, data),
@@ -543,8 +496,6 @@ namespace DungeonCrawlerLib
                 topLayer = ReadClothingDef(ref index, data),
                 weaponLayer = ReadClothingDef(ref index, data)
             };
-
-            return characterDef;
         }
 
         public static void Write(ClothingDef clothing, ref int index, byte[] data)
@@ -555,14 +506,10 @@ namespace DungeonCrawlerLib
 
         public static ClothingDef ReadClothingDef(ref int index, byte[] data)
         {
-            ClothingDef clothingDef;
-
             int X = ReadInt32(ref index, data);
             int Y = ReadInt32(ref index, data);
 
-            clothingDef = new ClothingDef(X, Y);
-
-            return clothingDef;
+            return new ClothingDef(X, Y);
         }
 
         public static void Write(ItemType itemType, ref int index, byte[] data)
@@ -572,11 +519,7 @@ namespace DungeonCrawlerLib
 
         public static ItemType ReadItemType(ref int index, byte[] data)
         {
-            ItemType itemType;
-
-            itemType = (ItemType)ReadByte(ref index, data);
-
-            return itemType;
+            return (ItemType)ReadByte(ref index, data);
         }
 
         public static void Write(StoryState storyState, ref int index, byte[] data)
@@ -586,11 +529,7 @@ namespace DungeonCrawlerLib
 
         public static StoryState ReadStoryState(ref int index, byte[] data)
         {
-            StoryState storyState;
-
-            storyState = (StoryState)ReadByte(ref index, data);
-
-            return storyState;
+            return (StoryState)ReadByte(ref index, data);
         }
 
         /// <summary>
@@ -599,9 +538,7 @@ namespace DungeonCrawlerLib
         /// </summary>
         public static void Write(Guid guid, ref int index, byte[] data)
         {
-            GuidToInt converter;
-
-            converter = new GuidToInt();
+            GuidToInt converter = new GuidToInt();
             converter.GuidValue = guid;
 
             Write(converter.IntValue1, ref index, data);
@@ -612,9 +549,7 @@ namespace DungeonCrawlerLib
 
         public static Guid ReadGuid(ref int index, byte[] data)
         {
-            GuidToInt converter;
-
-            converter = new GuidToInt();
+            GuidToInt converter = new GuidToInt();
 
             converter.IntValue1 = ReadInt32(ref index, data);
             converter.IntValue2 = ReadInt32(ref index, data);
@@ -631,11 +566,7 @@ namespace DungeonCrawlerLib
 
         public static EnemyType ReadEnemyType(ref int index, byte[] data)
         {
-            EnemyType type;
-
-            type = (EnemyType)ReadByte(ref index, data);
-
-            return type;
+            return (EnemyType)ReadByte(ref index, data);
         }
 
         public static void Write(DropType type, ref int index, byte[] data)
@@ -645,11 +576,7 @@ namespace DungeonCrawlerLib
 
         public static DropType ReadDropType(ref int index, byte[] data)
         {
-            DropType type;
-
-            type = (DropType)ReadByte(ref index, data);
-
-            return type;
+            return (DropType)ReadByte(ref index, data);
         }
 
         internal static void Write(BreakableSpawnPoint breakableSpawnPoint, ref int index, byte[] data)
@@ -662,16 +589,12 @@ namespace DungeonCrawlerLib
 
         public static BreakableSpawnPoint ReadBreakableSpawnPoint(ref int index, byte[] data)
         {
-            BreakableSpawnPoint breakableSpawnPoint;
-
-            breakableSpawnPoint = new BreakableSpawnPoint()
+            return new BreakableSpawnPoint()
             {
                 Location = ReadPoint(ref index, data),
                 SpawnChance = ReadFloat(ref index, data),
                 BreakbleItemString = ReadString(ref index, data),
             };
-
-            return breakableSpawnPoint;
         }
 
         #endregion
