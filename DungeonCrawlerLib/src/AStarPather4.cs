@@ -95,11 +95,10 @@ namespace DungeonCrawlerLib
                 int y = i / width;
 
                 PathAvailable pa = PathAvailable.None;
-                bool n = false;
-                bool north = n;
-                bool south = n;
-                bool east = n;
-                bool west = n;
+                bool north = false;
+                bool south = false;
+                bool east = false;
+                bool west = false;
                 
                 // West
                 if (x > 0)
@@ -574,7 +573,7 @@ namespace DungeonCrawlerLib
             int theRange = maxFValue - minFValue;
             int newRange = newFVal - minFValue;
             
-            float perRange = (float)openNodeCount / (float)theRange;
+            float perRange = (float)openNodeCount / theRange;
             int guessedIndex = openNodeCount - ((int)(perRange * newRange));
             // Clamped to a valid slot of the open list.
             guessedIndex = guessedIndex < 0 ? 0 : guessedIndex > openNodeCount - 1 ? openNodeCount - 1 : guessedIndex;

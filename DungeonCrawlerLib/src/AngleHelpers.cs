@@ -23,7 +23,6 @@ namespace DungeonCrawlerLib
         public static Vector2 ConvertRotationToDirection(float rotation)
         {
             // This rotates the unit X vector, giving (cos r, sin r).
-            Vector2 v = Vector2.UnitX;
             float xu = 1, yu = 0;
             float ct = (float)Math.Cos(rotation), st = (float)Math.Sin(rotation);
             float xr = xu * ct - yu * st;

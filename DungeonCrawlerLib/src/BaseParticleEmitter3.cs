@@ -163,7 +163,7 @@ namespace DungeonCrawlerLib
 
             // Set straight from the field because the constructor does not go through the
             // EmitPerSecond setter. 1/10 gives 0.1 s.
-            timePerEmit = TimeSpan.FromSeconds((float)(1f / (float)emitPerSecond)); //Time in seconds between each particle
+            timePerEmit = TimeSpan.FromSeconds(1f / emitPerSecond); //Time in seconds between each particle
 
             startColorMin = Color.Red;                                     //Start color
             endColorMin = Color.Blue;                                    //End color

@@ -118,7 +118,7 @@ namespace DungeonCrawlerLib
             verticiesLayer5 = InitializeVertexArray(particleCount, 0.06f);
 
             particleCounts = new int[6];
-            // Indexed by (int)Particle.Layer, so the entries must stay in DrawLayer order.
+            // Indexed by Particle.Layer, so the entries must stay in DrawLayer order.
             vertexArrays = new ParticleVertexDefinition[6][] { verticiesLayer0, verticiesLayer1, verticiesLayer2, verticiesLayer3, verticiesLayer4, verticiesLayer5, };
 
             indicies = new int[6 * particleCount];
@@ -237,10 +237,10 @@ namespace DungeonCrawlerLib
             // this frame.
             if (particle.inUse)
             {
-                ParticleVertexDefinition[] verticies = vertexArrays[(int)particle.Layer];
+                ParticleVertexDefinition[] verticies = vertexArrays[particle.Layer];
                 // The live count is the write slot, which keeps live quads packed at the start of
                 // the layer array.
-                int index = particleCounts[(int)particle.Layer];
+                int index = particleCounts[particle.Layer];
                 // Scale, rotation and 2D position are packed for the shader and repeated on all
                 // four corners.
                 additionalInfo = new Vector4(particle.Scale, particle.Rotation, particle.Position.X, particle.Position.Y);
@@ -254,7 +254,7 @@ namespace DungeonCrawlerLib
                 verticies[(index * 4) + 3].Color = particle.Color;
                 verticies[(index * 4) + 3].AdditionalInformation = additionalInfo;
 
-                particleCounts[(int)particle.Layer]++;
+                particleCounts[particle.Layer]++;
             }
         }
 

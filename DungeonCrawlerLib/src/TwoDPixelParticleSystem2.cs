@@ -176,17 +176,17 @@ namespace DungeonCrawlerLib
             if (!particle.inUse)
                 return;
 
-            ParticleVertexDefinition2[] vertices = vertexArrays[(int)particle.Layer];
+            ParticleVertexDefinition2[] vertices = vertexArrays[particle.Layer];
             // The next free quad in this particle's layer keeps the layer contiguous from 0, so a
-            // draw needs only the count. Layer must cast to 0-5.
-            int index = particleCounts[(int)particle.Layer];
+            // draw needs only the count. Layer must be 0-5.
+            int index = particleCounts[particle.Layer];
 
             vertices[index * 4 + 0] = particle.vertex0;
             vertices[index * 4 + 1] = particle.vertex1;
             vertices[index * 4 + 2] = particle.vertex2;
             vertices[index * 4 + 3] = particle.vertex3;
 
-            particleCounts[(int)particle.Layer]++;
+            particleCounts[particle.Layer]++;
         }
 
         public void DrawLow(GameTime gameTime, Matrix view, Matrix projection)

@@ -60,7 +60,7 @@ namespace DungeonCrawlerLib
         /// </summary>
         public TwoDPixelParticleSystem3(int particleCount, GraphicsDevice graphics, ContentManager content)
         {
-            customParticleEffect = content.Load<Effect>($"Shaders/{"ParticleEffectShader2"}");
+            customParticleEffect = content.Load<Effect>("Shaders/ParticleEffectShader2");
 
             activeBuffer = new Particle3[particleCount];
             activeCount = 0;
@@ -118,8 +118,7 @@ namespace DungeonCrawlerLib
 
         private ParticleVertexDefinition2[] InitializeVertexArray(int particleCount)
         {
-            var array = new ParticleVertexDefinition2[particleCount * 4];
-            return array;
+            return new ParticleVertexDefinition2[particleCount * 4];
         }
 
         /// <summary>
@@ -128,13 +127,9 @@ namespace DungeonCrawlerLib
         /// </summary>
         public Particle3 GetParticle()
         {
-            Particle3 item;
-
             if (activeCount < activeBuffer.Length)
             {
-                item = activeBuffer[activeCount];
-                activeCount++;
-                return item;
+                return activeBuffer[activeCount++];
             }
            
             return null;
@@ -165,7 +160,7 @@ namespace DungeonCrawlerLib
                 // seconds.
                 if (activeBuffer[i].DeadTime > time)
                 {
-                    particleOffsets[(int)activeBuffer[i].Layer]++;
+                    particleOffsets[activeBuffer[i].Layer]++;
                 }
                 else
                 {
@@ -208,10 +203,8 @@ namespace DungeonCrawlerLib
         /// </summary>
         private void BuildVerticies(Particle3 particle) 
         {
-            var vertArray = vertexArrays[(int)particle.Layer];
-
-            int count = particleCounts[(int)particle.Layer];
-            int offset = particleOffsets[(int)particle.Layer];
+            int count = particleCounts[particle.Layer];
+            int offset = particleOffsets[particle.Layer];
 
             ref ParticleVertexDefinition2 refVert = ref bigVertexLayer[(count * 4) + offset];
             refVert = particle.vertex0;
@@ -222,7 +215,7 @@ namespace DungeonCrawlerLib
             refVert = ref bigVertexLayer[(count * 4) + 3 + offset];
             refVert = particle.vertex3;
 
-            particleCounts[(int)particle.Layer]++;
+            particleCounts[particle.Layer]++;
         }
 
         /// <summary>

@@ -226,7 +226,7 @@ namespace DungeonCrawlerLib
 				}
 				else
 				{
-					particleOffset[(int) inUseParticles[loop].Layer]++;
+					particleOffset[inUseParticles[loop].Layer]++;
 				}
 			}
 
@@ -257,9 +257,9 @@ namespace DungeonCrawlerLib
 		{
 			// particleCounts counts the particles written so far in this layer; after Update it
 			// holds each layer's full count for drawing.
-			var offsetCounter = particleCounts[(int)particle.Layer];
+			var offsetCounter = particleCounts[particle.Layer];
 
-			var offset = particleOffset[(int)particle.Layer];
+			var offset = particleOffset[particle.Layer];
 
 			additionalInfo.X = particle.Scale;
 			additionalInfo.Y = particle.Rotation;
@@ -278,7 +278,7 @@ namespace DungeonCrawlerLib
 			bigVertexLayer[(offsetCounter * 4 + 3) + offset].Color = particle.Color;
 			bigVertexLayer[(offsetCounter * 4 + 3) + offset].AdditionalInformation = additionalInfo;
 
-			particleCounts[(int)particle.Layer]++;
+			particleCounts[particle.Layer]++;
 		}
 
 		private void UpdateDynamicVertexBuffer()
@@ -304,8 +304,8 @@ namespace DungeonCrawlerLib
 
 			if (particle.inUse)
 			{
-				var parameterArray = vertexArrays[(int)particle.Layer];
-				var offset = particleCounts[(int)particle.Layer];
+				var parameterArray = vertexArrays[particle.Layer];
+				var offset = particleCounts[particle.Layer];
 
 				additionalInfo.X = particle.Scale;
 				additionalInfo.Y = particle.Rotation;
@@ -324,7 +324,7 @@ namespace DungeonCrawlerLib
 				parameterArray[(offset * 4 + 3)].Color = particle.Color;
 				parameterArray[(offset * 4 + 3)].AdditionalInformation = additionalInfo;
 
-				particleCounts[(int)particle.Layer]++;
+				particleCounts[particle.Layer]++;
 
 				
 			}

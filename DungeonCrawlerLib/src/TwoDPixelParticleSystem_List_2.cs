@@ -154,7 +154,7 @@ namespace DungeonCrawlerLib
 
             particleCounts = new int[6];
             particleOffset = new int[6];
-            // Indexed by (int)Particle.Layer, so the six entries must stay in DrawLayer order.
+            // Indexed by Particle.Layer, so the six entries must stay in DrawLayer order.
             vertexArrays = new ParticleVertexDefinition[6][] { verticiesLayer0, verticiesLayer1, verticiesLayer2, verticiesLayer3, verticiesLayer4, verticiesLayer5, };
 
             // One shared index list serves every layer, because each layer array uses the same
@@ -272,7 +272,7 @@ namespace DungeonCrawlerLib
                     continue;
                 }
 
-                particleOffset[(int)inUseParticles[i].Layer]++;
+                particleOffset[inUseParticles[i].Layer]++;
             }
 
             int carry = 0;
@@ -307,8 +307,8 @@ namespace DungeonCrawlerLib
         {
             // The layer's live count is the write slot, so live quads stay packed at the start of
             // the array.
-            ParticleVertexDefinition[] verticies = vertexArrays[(int)particle.Layer];
-            int index = particleCounts[(int)particle.Layer];
+            ParticleVertexDefinition[] verticies = vertexArrays[particle.Layer];
+            int index = particleCounts[particle.Layer];
 
             // Scale, rotation and 2D position are packed into one Vector4 on all four corners for
             // the shader.
@@ -326,7 +326,7 @@ namespace DungeonCrawlerLib
             verticies[(index * 4) + 3].Color = particle.Color;
             verticies[(index * 4) + 3].AdditionalInformation = additionalInfo;
 
-            particleCounts[(int)particle.Layer]++;
+            particleCounts[particle.Layer]++;
         }
 
         /// <summary>
