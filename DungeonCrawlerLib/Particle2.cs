@@ -29,8 +29,8 @@ namespace DungeonCrawlerLib
             Vector3 nn = new Vector3(-0.5f, 0, -0.5f), np = new Vector3(-0.5f, 0, 0.5f), pn = new Vector3(0.5f, 0, -0.5f), pp = new Vector3(0.5f, 0, 0.5f);
             // Maps the XZ corners onto XY offsets: (0.5,0.5), (-0.5,0.5), (-0.5,-0.5) and
             // (0.5,-0.5).
-            Vector2 right = new Vector2(pp.X, pp.Z), leftTop = new Vector2(np.X, np.Z), leftBottom = new Vector2(nn.X, nn.Z), rightBottom = new Vector2(pn.X, pn.Z); 
-            vertex0 = new ParticleVertexDefinition2(Acceleration, Velocity, createTime, LifeTime, RotationPerSecond, StartScale, EndScale, StartColor, EndColor, right, Rotation, Position);
+            Vector2 rightTop = new Vector2(pp.X, pp.Z), leftTop = new Vector2(np.X, np.Z), leftBottom = new Vector2(nn.X, nn.Z), rightBottom = new Vector2(pn.X, pn.Z); 
+            vertex0 = new ParticleVertexDefinition2(Acceleration, Velocity, createTime, LifeTime, RotationPerSecond, StartScale, EndScale, StartColor, EndColor, rightTop, Rotation, Position);
             vertex1 = new ParticleVertexDefinition2(Acceleration, Velocity, createTime, LifeTime, RotationPerSecond, StartScale, EndScale, StartColor, EndColor, leftTop, Rotation, Position);
             vertex2 = new ParticleVertexDefinition2(Acceleration, Velocity, createTime, LifeTime, RotationPerSecond, StartScale, EndScale, StartColor, EndColor, leftBottom, Rotation, Position);
             vertex3 = new ParticleVertexDefinition2(Acceleration, Velocity, createTime, LifeTime, RotationPerSecond, StartScale, EndScale, StartColor, EndColor, rightBottom, Rotation, Position);

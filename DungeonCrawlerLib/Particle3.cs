@@ -28,12 +28,12 @@ namespace DungeonCrawlerLib
         /// </summary>
         public void SetParticleValues(Vector2 acceleration, Vector2 velocity, float createTime, float lifeTime, float rotationPerSecond, float startScale, float endScale, Color startColor, Color endColor, float rotation, Vector2 position)
         {
-            Vector2 rightVertex = new Vector2(0.5f, 0.5f);
-            Vector2 leftVertex = new Vector2(-0.5f, 0.5f);
+            Vector2 rightTopVertex = new Vector2(0.5f, 0.5f);
+            Vector2 leftTopVertex = new Vector2(-0.5f, 0.5f);
             Vector2 leftBottomVertex = new Vector2(-0.5f, -0.5f);
             Vector2 rightBottomVertex = new Vector2(0.5f, -0.5f);
-            vertex0 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightVertex, rotation, position);
-            vertex1 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, leftVertex, rotation, position);
+            vertex0 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightTopVertex, rotation, position);
+            vertex1 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, leftTopVertex, rotation, position);
             vertex2 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale,startColor,endColor, leftBottomVertex, rotation, position);
             vertex3 = new ParticleVertexDefinition2(acceleration, velocity, createTime, lifeTime, rotationPerSecond, startScale, endScale, startColor, endColor, rightBottomVertex, rotation, position);
         }

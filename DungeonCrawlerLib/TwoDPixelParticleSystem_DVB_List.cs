@@ -304,7 +304,7 @@ namespace DungeonCrawlerLib
 
 			if (particle.inUse)
 			{
-				var parameterArray = vertexArrays[particle.Layer];
+				var vertexArray = vertexArrays[particle.Layer];
 				var offset = particleCounts[particle.Layer];
 
 				additionalInfo.X = particle.Scale;
@@ -312,17 +312,17 @@ namespace DungeonCrawlerLib
 				additionalInfo.Z = particle.Position.X;
 				additionalInfo.W = particle.Position.Y;
 
-				parameterArray[(offset * 4)].Color = particle.Color;
-				parameterArray[(offset * 4)].AdditionalInformation = additionalInfo;
+				vertexArray[(offset * 4)].Color = particle.Color;
+				vertexArray[(offset * 4)].AdditionalInformation = additionalInfo;
 
-				parameterArray[(offset * 4 + 1)].Color = particle.Color;
-				parameterArray[(offset * 4 + 1)].AdditionalInformation = additionalInfo;
+				vertexArray[(offset * 4 + 1)].Color = particle.Color;
+				vertexArray[(offset * 4 + 1)].AdditionalInformation = additionalInfo;
 
-				parameterArray[(offset * 4 + 2)].Color = particle.Color;
-				parameterArray[(offset * 4 + 2)].AdditionalInformation = additionalInfo;
+				vertexArray[(offset * 4 + 2)].Color = particle.Color;
+				vertexArray[(offset * 4 + 2)].AdditionalInformation = additionalInfo;
 
-				parameterArray[(offset * 4 + 3)].Color = particle.Color;
-				parameterArray[(offset * 4 + 3)].AdditionalInformation = additionalInfo;
+				vertexArray[(offset * 4 + 3)].Color = particle.Color;
+				vertexArray[(offset * 4 + 3)].AdditionalInformation = additionalInfo;
 
 				particleCounts[particle.Layer]++;
 
